@@ -28,7 +28,5 @@ public class startGame : MonoBehaviour
     private void onClick()
     {
         cardsB.gameLoop();
-        // gameLoop already adds one to buttonPresses, so each click moves it forward by two.
-        cardsB.buttonPresses++;
     }
 }
