@@ -124,9 +124,7 @@ public class cardsB : MonoBehaviour
                 
                 }
 
-                // This test reads the top cards after the block above has already rotated the
-                // hands, so it compares the next pair, not the pair just shown.
-                if(PlayerTwoCards[0].GetComponent<CardProperty>().attackPower > PlayerOneCards[0].GetComponent<CardProperty>().attackPower)
+                else if(PlayerTwoCards[0].GetComponent<CardProperty>().attackPower > PlayerOneCards[0].GetComponent<CardProperty>().attackPower)
                 {
                 Debug.Log("Card :" + PlayerTwoCards[0].GetComponent<CardProperty>().suit + "is more powerfull");
                 PlayerTwoCards.Add(PlayerOneCards[0]);
@@ -151,9 +149,8 @@ public class cardsB : MonoBehaviour
                 
                 }
 
-                // Both sides of this condition test the same equality; it also sees the hands as
-                // left by the blocks above.
-                if(PlayerTwoCards[0].GetComponent<CardProperty>().attackPower == PlayerOneCards[0].GetComponent<CardProperty>().attackPower ||
+                // Both sides of this condition test the same equality.
+                else if(PlayerTwoCards[0].GetComponent<CardProperty>().attackPower == PlayerOneCards[0].GetComponent<CardProperty>().attackPower ||
                     PlayerOneCards[0].GetComponent<CardProperty>().attackPower == PlayerTwoCards[0].GetComponent<CardProperty>().attackPower)
                 {
                     // RemoveAt(i) shifts the list, so this takes the cards at positions 0, 2 and
