@@ -153,14 +153,12 @@ public class cardsB : MonoBehaviour
                 else if(PlayerTwoCards[0].GetComponent<CardProperty>().attackPower == PlayerOneCards[0].GetComponent<CardProperty>().attackPower ||
                     PlayerOneCards[0].GetComponent<CardProperty>().attackPower == PlayerTwoCards[0].GetComponent<CardProperty>().attackPower)
                 {
-                    // RemoveAt(i) shifts the list, so this takes the cards at positions 0, 2 and
-                    // 4, not the first three.
                     for (int i = 0; i < 3; i++)
                     {
-                        warTable_PlayerOne[i] = PlayerOneCards[i];
-                        PlayerOneCards.RemoveAt(i);
-                        warTable_PlayerTwo[i] = PlayerTwoCards[i];
-                        PlayerTwoCards.RemoveAt(i);
+                        warTable_PlayerOne[i] = PlayerOneCards[0];
+                        PlayerOneCards.RemoveAt(0);
+                        warTable_PlayerTwo[i] = PlayerTwoCards[0];
+                        PlayerTwoCards.RemoveAt(0);
                     }
                     
 
