@@ -45,4 +45,63 @@ public class GameTests
         Assert.DoesNotContain(one, Engine.shown);
         Assert.DoesNotContain(two, Engine.shown);
     }
+
+    [Fact]
+    public void HigherCardTakesBothShownCardsAndThePairBehindWaits()
+    {
+        var (deck, play) = Begin();
+        deck.PlayerOneCards = Hand(deck, "10 of Hearts", "2 of Hearts");
+        deck.PlayerTwoCards = Hand(deck, "5 of Clubs", "Ace of Clubs");
+
+        play.onClick.Invoke();
+
+        Assert.Equal(Hand(deck, "2 of Hearts", "5 of Clubs", "10 of Hearts"), deck.PlayerOneCards);
+        Assert.Equal(Hand(deck, "Ace of Clubs"), deck.PlayerTwoCards);
+    }
+
+    [Fact]
+    public void TieSetsThreeCardsAsideFaceDownForTheNextWinner()
+    {
+        var (deck, play) = Begin();
+        deck.PlayerOneCards = Hand(deck, "7 of Hearts", "2 of Hearts", "3 of Hearts", "4 of Hearts", "5 of Hearts");
+        deck.PlayerTwoCards = Hand(deck, "7 of Clubs", "2 of Clubs", "3 of Clubs", "9 of Clubs", "6 of Clubs");
+        var before = Engine.shown.ToList();
+
+        play.onClick.Invoke();
+
+        Assert.Equal(Hand(deck, "4 of Hearts", "5 of Hearts"), deck.PlayerOneCards);
+        Assert.Equal(Hand(deck, "9 of Clubs", "6 of Clubs"), deck.PlayerTwoCards);
+        var backs = Engine.shown.Except(before).Where(g => g.name == "Card back(Clone)").ToList();
+        Assert.Equal(6, backs.Count);
+
+        before = Engine.shown.ToList();
+        play.onClick.Invoke();
+
+        Assert.Equal(Hand(deck, "5 of Hearts"), deck.PlayerOneCards);
+        Assert.Equal(Hand(deck, "6 of Clubs", "4 of Hearts", "9 of Clubs", "7 of Clubs", "7 of Hearts", "2 of Clubs", "2 of Hearts", "3 of Clubs", "3 of Hearts"), deck.PlayerTwoCards);
+        Assert.Empty(backs.Intersect(Engine.shown));
+        var shownNow = Engine.shown.Except(before).ToList();
+        var setAside = new[] { "7 of Hearts", "2 of Hearts", "3 of Hearts", "7 of Clubs", "2 of Clubs", "3 of Clubs" };
+        Assert.Equal(setAside.Concat(new[] { "4 of Hearts", "9 of Clubs" }).Select(name => name + "(Clone)").OrderBy(name => name), shownNow.Select(g => g.name).OrderBy(name => name));
+        Engine.Advance(5);
+        Assert.Empty(shownNow.Intersect(Engine.shown));
+    }
+
+    [Fact]
+    public void TwentySixPressesReshuffleBothHands()
+    {
+        var (deck, play) = Begin();
+        // Each pair is a high card against a low one, player one winning the even presses, so no
+        // press ties and both hands stay at 26 cards after each pair of presses.
+        var sorted = deck.cards.OrderBy(card => card.GetComponent<CardProperty>().attackPower).ToList();
+        deck.PlayerOneCards = Enumerable.Range(0, 26).Select(i => sorted[i % 2 == 0 ? 26 + i : i]).ToList();
+        deck.PlayerTwoCards = Enumerable.Range(0, 26).Select(i => sorted[i % 2 == 0 ? i : 26 + i]).ToList();
+
+        for (int i = 0; i < 26; i++)
+            play.onClick.Invoke();
+
+        Assert.Equal(0, deck.buttonPresses);
+        Assert.Equal(26, deck.pressesToShufflePlayerOne);
+        Assert.Equal(26, deck.pressesToShufflePlayerTwo);
+    }
 }
