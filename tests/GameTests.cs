@@ -35,15 +35,15 @@ public class GameTests
         deck.PlayerOneCards = Hand(deck, "King of Hearts", "2 of Hearts");
         deck.PlayerTwoCards = Hand(deck, "Queen of Clubs", "3 of Clubs");
 
+        var before = Engine.shown.ToList();
+
         play.onClick.Invoke();
 
-        var one = Engine.shown.Single(g => g.name == "King of Hearts(Clone)");
-        var two = Engine.shown.Single(g => g.name == "Queen of Clubs(Clone)");
-        Assert.Equal(deck.SpawnLocation[0].transform.position, one.transform.position);
-        Assert.Equal(deck.SpawnLocation[1].transform.position, two.transform.position);
+        var shownNow = Engine.shown.Except(before).ToList();
+        Assert.Equal(new[] { "King of Hearts(Clone)", "Queen of Clubs(Clone)" }, shownNow.Select(g => g.name));
+        Assert.Equal(deck.SpawnLocation.Select(place => place.transform.position), shownNow.Select(g => g.transform.position));
         Engine.Advance(1);
-        Assert.DoesNotContain(one, Engine.shown);
-        Assert.DoesNotContain(two, Engine.shown);
+        Assert.Empty(shownNow.Intersect(Engine.shown));
     }
 
     [Fact]
