@@ -68,11 +68,15 @@ public class cardsB : MonoBehaviour
     }
 
     /// <summary>
-    /// One round; both hands must have a top card, and a tie needs at least four cards in each
-    /// hand.
+    /// One round; once either hand is empty the game is over and this does nothing. A tie sets
+    /// aside up to three cards from each hand.
     /// </summary>
     public void gameLoop()
     {
+        if (PlayerOneCards.Count == 0 || PlayerTwoCards.Count == 0)
+        {
+            return;
+        }
         buttonPresses ++;
       
           
@@ -153,7 +157,7 @@ public class cardsB : MonoBehaviour
                 else if(PlayerTwoCards[0].GetComponent<CardProperty>().attackPower == PlayerOneCards[0].GetComponent<CardProperty>().attackPower ||
                     PlayerOneCards[0].GetComponent<CardProperty>().attackPower == PlayerTwoCards[0].GetComponent<CardProperty>().attackPower)
                 {
-                    for (int i = 0; i < 3; i++)
+                    for (int i = 0; i < 3 && PlayerOneCards.Count > 0 && PlayerTwoCards.Count > 0; i++)
                     {
                         warTable_PlayerOne[i] = PlayerOneCards[0];
                         PlayerOneCards.RemoveAt(0);

@@ -88,6 +88,21 @@ public class GameTests
     }
 
     [Fact]
+    public void AHandThatRunsOutEndsTheGame()
+    {
+        var (deck, play) = Begin();
+        deck.PlayerOneCards = Hand(deck, "7 of Hearts", "2 of Hearts");
+        deck.PlayerTwoCards = Hand(deck, "7 of Clubs", "2 of Clubs", "9 of Clubs");
+
+        // A tie that sets aside the two cards Player One has, then a press after the end.
+        play.onClick.Invoke();
+        play.onClick.Invoke();
+
+        Assert.Empty(deck.PlayerOneCards);
+        Assert.Equal(Hand(deck, "9 of Clubs"), deck.PlayerTwoCards);
+    }
+
+    [Fact]
     public void TwentySixPressesReshuffleBothHands()
     {
         var (deck, play) = Begin();
