@@ -157,6 +157,18 @@ public class cardsB : MonoBehaviour
                 else if(PlayerTwoCards[0].GetComponent<CardProperty>().attackPower == PlayerOneCards[0].GetComponent<CardProperty>().attackPower ||
                     PlayerOneCards[0].GetComponent<CardProperty>().attackPower == PlayerTwoCards[0].GetComponent<CardProperty>().attackPower)
                 {
+                    // A tie while cards are still set aside gives those back to the bottom of their
+                    // owners' hands and takes their face-down placeholders off the table.
+                    if (isWar)
+                    {
+                        for (int i = 0; i < 3; i++)
+                        {
+                            PlayerOneCards.Add(warTable_PlayerOne[i]);
+                            PlayerTwoCards.Add(warTable_PlayerTwo[i]);
+                            Destroy(hiddenClones[i]);
+                            Destroy(hiddenClones[3 + i]);
+                        }
+                    }
                     for (int i = 0; i < 3 && PlayerOneCards.Count > 0 && PlayerTwoCards.Count > 0; i++)
                     {
                         warTable_PlayerOne[i] = PlayerOneCards[0];

@@ -88,6 +88,23 @@ public class GameTests
     }
 
     [Fact]
+    public void TieOnATieGivesTheCardsSetAsideFirstBackToTheirOwners()
+    {
+        var (deck, play) = Begin();
+        deck.PlayerOneCards = Hand(deck, "7 of Hearts", "2 of Hearts", "3 of Hearts", "8 of Hearts", "4 of Hearts", "5 of Hearts", "9 of Hearts");
+        deck.PlayerTwoCards = Hand(deck, "7 of Clubs", "2 of Clubs", "3 of Clubs", "8 of Clubs", "4 of Clubs", "5 of Clubs", "6 of Clubs");
+        var before = Engine.shown.ToList();
+
+        play.onClick.Invoke();
+        var firstBacks = Engine.shown.Except(before).Where(g => g.name == "Card back(Clone)").ToList();
+        play.onClick.Invoke();
+
+        Assert.Equal(Hand(deck, "9 of Hearts", "7 of Hearts", "2 of Hearts", "3 of Hearts"), deck.PlayerOneCards);
+        Assert.Equal(Hand(deck, "6 of Clubs", "7 of Clubs", "2 of Clubs", "3 of Clubs"), deck.PlayerTwoCards);
+        Assert.Empty(firstBacks.Intersect(Engine.shown));
+    }
+
+    [Fact]
     public void AHandThatRunsOutEndsTheGame()
     {
         var (deck, play) = Begin();
