@@ -231,11 +231,12 @@ public class cardsB : MonoBehaviour
     /// </summary>
     IEnumerator Coroutine()
     {
-       
+        // This round's pair: a press within the second puts its own pair in clones.
+        GameObject[] roundClones = clones.ToArray();
         yield return new WaitForSeconds(1f);
-        for (int i = 0; i < clones.Length; i++)
+        for (int i = 0; i < roundClones.Length; i++)
         {
-            Destroy(clones[i]);
+            Destroy(roundClones[i]);
         }
         Debug.Log("End courutine");
     }
@@ -257,10 +258,12 @@ public class cardsB : MonoBehaviour
             Clone = Instantiate(warTable_PlayerOne[i], Hidden_Spawn_PlayerOne[i].transform);
             warClones[i] = Clone;
         }
+        // This war's cards: a war won within the five seconds puts its own in warClones.
+        GameObject[] roundWarClones = warClones.ToArray();
         yield return new WaitForSeconds(5f);
-        for (int i = 0; i < warClones.Length; i++)
+        for (int i = 0; i < roundWarClones.Length; i++)
         {
-            Destroy(warClones[i]);
+            Destroy(roundWarClones[i]);
         }
     }
 }

@@ -42,8 +42,15 @@ public class GameTests
         var shownNow = Engine.shown.Except(before).ToList();
         Assert.Equal(new[] { "King of Hearts(Clone)", "Queen of Clubs(Clone)" }, shownNow.Select(g => g.name));
         Assert.Equal(deck.SpawnLocation.Select(place => place.transform.position), shownNow.Select(g => g.transform.position));
-        Engine.Advance(1);
+        Engine.Advance(0.5f);
+        before = Engine.shown.ToList();
+        play.onClick.Invoke();
+        var shownNext = Engine.shown.Except(before).ToList();
+        Engine.Advance(0.5f);
         Assert.Empty(shownNow.Intersect(Engine.shown));
+        Assert.Equal(shownNext, shownNext.Intersect(Engine.shown));
+        Engine.Advance(0.5f);
+        Assert.Empty(shownNext.Intersect(Engine.shown));
     }
 
     [Fact]
