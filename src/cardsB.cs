@@ -190,6 +190,7 @@ public class cardsB : MonoBehaviour
                     
                     isWar = true;
                     Debug.Log("TIE");
+                    StartCoroutine(Coroutine());
                     
                 }
 
@@ -227,7 +228,7 @@ public class cardsB : MonoBehaviour
     }
 
     /// <summary>
-    /// Removes the two shown top cards one second after a decisive round.
+    /// Removes the two shown top cards one second after each round.
     /// </summary>
     IEnumerator Coroutine()
     {

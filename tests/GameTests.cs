@@ -95,6 +95,22 @@ public class GameTests
     }
 
     [Fact]
+    public void TiesAndWarsInQuickSuccessionLeaveNothingOnTheTable()
+    {
+        var (deck, play) = Begin();
+        deck.PlayerOneCards = Hand(deck, "7 of Hearts", "2 of Hearts", "3 of Hearts", "9 of Hearts", "8 of Hearts", "4 of Hearts", "5 of Hearts", "10 of Hearts");
+        deck.PlayerTwoCards = Hand(deck, "7 of Clubs", "2 of Clubs", "3 of Clubs", "6 of Clubs", "8 of Clubs", "4 of Clubs", "5 of Clubs", "6 of Diamonds");
+        var before = Engine.shown.ToList();
+
+        // A tie, a war won, a tie and a war won, all at once.
+        for (int i = 0; i < 4; i++)
+            play.onClick.Invoke();
+        Engine.Advance(5);
+
+        Assert.Empty(Engine.shown.Except(before));
+    }
+
+    [Fact]
     public void TieOnATieGivesTheCardsSetAsideFirstBackToTheirOwners()
     {
         var (deck, play) = Begin();
