@@ -210,11 +210,12 @@ public class cardsB : MonoBehaviour
                 
             }
         // The player-one check subtracts before the player-two check runs, so the two compare
-        // against the updated counter.
+        // against the updated counter, and each check moves the other hand's count back as much.
         if(buttonPresses == pressesToShufflePlayerOne )
         {
             PlayerOneCards = PlayerOneCards.OrderBy(x => Random.Range(0, 100)).ToList();
             buttonPresses -= pressesToShufflePlayerOne;
+            pressesToShufflePlayerTwo -= pressesToShufflePlayerOne;
             pressesToShufflePlayerOne = PlayerOneCards.Count;
           
         }
@@ -222,6 +223,7 @@ public class cardsB : MonoBehaviour
         {
             PlayerTwoCards = PlayerTwoCards.OrderBy(x => Random.Range(0, 100)).ToList();
             buttonPresses -= pressesToShufflePlayerTwo;
+            pressesToShufflePlayerOne -= pressesToShufflePlayerTwo;
             pressesToShufflePlayerTwo = PlayerTwoCards.Count;
 
         }
