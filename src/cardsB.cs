@@ -124,7 +124,7 @@ public class cardsB : MonoBehaviour
                     }
                        
 
-                StartCoroutine(Coroutine());
+                StartCoroutine(removeShownCards());
                 
                 }
 
@@ -149,7 +149,7 @@ public class cardsB : MonoBehaviour
                         isWar = false;
                     }
                          
-                StartCoroutine(Coroutine());
+                StartCoroutine(removeShownCards());
                 
                 }
 
@@ -190,7 +190,7 @@ public class cardsB : MonoBehaviour
                     
                     isWar = true;
                     Debug.Log("TIE");
-                    StartCoroutine(Coroutine());
+                    StartCoroutine(removeShownCards());
                     
                 }
 
@@ -232,7 +232,7 @@ public class cardsB : MonoBehaviour
     /// <summary>
     /// Removes the two shown top cards one second after each round.
     /// </summary>
-    IEnumerator Coroutine()
+    IEnumerator removeShownCards()
     {
         // This round's pair: a press within the second puts its own pair in clones.
         GameObject[] roundClones = clones.ToArray();
