@@ -153,9 +153,7 @@ public class cardsB : MonoBehaviour
                 
                 }
 
-                // Both sides of this condition test the same equality.
-                else if(PlayerTwoCards[0].GetComponent<CardProperty>().attackPower == PlayerOneCards[0].GetComponent<CardProperty>().attackPower ||
-                    PlayerOneCards[0].GetComponent<CardProperty>().attackPower == PlayerTwoCards[0].GetComponent<CardProperty>().attackPower)
+                else if(PlayerTwoCards[0].GetComponent<CardProperty>().attackPower == PlayerOneCards[0].GetComponent<CardProperty>().attackPower)
                 {
                     // A tie while cards are still set aside gives those back to the bottom of their
                     // owners' hands and takes their face-down placeholders off the table.
